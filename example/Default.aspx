@@ -24,7 +24,7 @@
 <form id="Form1" runat="server">
 <sp:TestProvider ID="Provider" runat="server" />
 <sp:SLWebPartConnection ID="Chart" runat="server" XAPFile="ClientBin/Chart.xap" />
-<sp:SLSerializer ID="Serializer" runat="server" XAPFile="ClientBin/Serializer.xap" />
+<sp:SLSerializer ID="Serializer" runat="server" XAPFile="ClientBin/Serializer.xap" SearchAddress="http://127.0.0.1:8080/stubs/search.ashx" />
 </form>
 </body>
 </html>

@@ -21,6 +21,20 @@ namespace SPSilverlight.SharePoint
             get { return _ControlId; }
             set { _ControlId = value; }
         }
+
+        private string _SearchAddress = "http://search.twitter.com/search.atom";
+
+        [System.ComponentModel.Category("Custom Settings")]
+        [System.ComponentModel.DefaultValue("http://search.twitter.com/search.atom")]
+        [Personalizable()]
+        [WebBrowsable()]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Search Address")]
+        public string SearchAddress
+        {
+            get { return _SearchAddress; }
+            set { _SearchAddress = value; }
+        }
        
         protected override void CreateChildControls()
         {
@@ -35,12 +49,13 @@ namespace SPSilverlight.SharePoint
             c.Text += string.Format(holder, "sampleevent", twitterData2);
 
             c.Text = "<div onclick='ToggleVisible(\"serialparent\");'>The DATA</div><span id='serialparent' style=\"visibility: hidden\"  >" + c.Text + "</span>";
+            c.Text = "<script type=\"text/javascript\">function ToggleVisible(id) { var s = document.getElementById(id).style; s.visibility = s.visibility == 'hidden' ? 'visible' : 'hidden'; }</script>" + c.Text;
             this.Controls.Add(c);
         }
 
         private string GetTwitterData(string phrase)
         {
-            var url = string.Format("http://search.twitter.com/search.atom?phrase={0}&since_id=4011522937", phrase);
+            var url = string.Format("{0}?phrase={1}&since_id=4011522937", SearchAddress, phrase);
             var wc = new System.Net.WebClient();
             var data = wc.DownloadString(new System.Uri(url));
             return data;
