@@ -26,7 +26,7 @@ namespace SPSilverlight.SharePoint
 
         [System.ComponentModel.Category("Custom Settings")]
         [System.ComponentModel.DefaultValue("http://search.twitter.com/search.atom")]
-        [Personalizable()]
+        [Personalizable(PersonalizationScope.Shared)]
         [WebBrowsable()]
         [System.ComponentModel.Browsable(true)]
         [System.ComponentModel.Description("Search Address")]
