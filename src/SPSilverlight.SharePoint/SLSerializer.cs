@@ -57,8 +57,7 @@ namespace SPSilverlight.SharePoint
         {
             var url = string.Format("{0}?phrase={1}&since_id=4011522937", SearchAddress, phrase);
             var wc = new System.Net.WebClient();
-            var data = wc.DownloadString(new System.Uri(url));
-            return data;
+            return wc.DownloadString(new System.Uri(url));
         }
     }
 }
